@@ -48,7 +48,7 @@ public class SocketManagerAPITests
 	}
 
 	[Fact]
-	public void HeartbeatIsSentAndSilenceIsNotified()
+	public async Task HeartbeatIsSentAndSilenceIsNotified()
 	{
 		byte[] heartbeat = new byte[16];
 		Task server = Listen(stream =>
@@ -70,7 +70,7 @@ public class SocketManagerAPITests
 		SocketManagerAPI.SetRemoteHeartbeatInfo(0, 0, "", "");
 		SocketManagerAPI.SetRemoteTimeoutNotify(0, "");
 		Game.Run(L, "SocketManagerAPI.CloseRemote('game') assert(#notices == 1 and notices[1] == 'game 0 0 silent', table.concat(notices, ','))");
-		Assert.True(server.Wait(5000));
+		await server.WaitAsync(TimeSpan.FromSeconds(5));
 		Assert.Equal((12u, 0u, 9u, "head"), (BinaryPrimitives.ReadUInt32BigEndian(heartbeat), BinaryPrimitives.ReadUInt32BigEndian(heartbeat.AsSpan(4)), BinaryPrimitives.ReadUInt32BigEndian(heartbeat.AsSpan(8)), System.Text.Encoding.UTF8.GetString(heartbeat, 12, 4)));
 	}
 
