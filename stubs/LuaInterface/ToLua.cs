@@ -61,12 +61,17 @@ debug.getregistry().tolua = tolua";
 		// The state the game's events go to: the one created last.
 		public static LuaState Main { get; private set; }
 
+		// Native Lua holds only function pointers: one delegate for each function, kept for the
+		// life of the process, as the states are.
+		static readonly Dictionary<LuaCSFunction, LuaFunction> functions = new Dictionary<LuaCSFunction, LuaFunction>();
+
 		readonly Lua lua = new Lua();
-		// Native Lua holds only function pointers: the delegates must live as long as the state.
-		readonly List<LuaFunction> functions = new List<LuaFunction>();
 
 		public LuaState()
 		{
+			// There is no Dispose here: the native state lives as long as the process, and the GC
+			// doesn't close it behind the script's back.
+			GC.SuppressFinalize(lua);
 			lua.Encoding = System.Text.Encoding.UTF8;
 			lua.DoString(Prelude);
 			Main = this;
@@ -145,8 +150,10 @@ debug.getregistry().tolua = tolua";
 
 		void PushFunction(LuaCSFunction func)
 		{
-			LuaFunction function = new LuaFunction(func);
-			functions.Add(function);
+			if (!functions.TryGetValue(func, out LuaFunction function))
+			{
+				functions[func] = function = new LuaFunction(func);
+			}
 			Tolua("wrap");
 			lua.PushCFunction(function);
 			lua.Call(1, 1);
