@@ -79,7 +79,7 @@ debug.getregistry().tolua = tolua";
 
 		public void BeginStaticLibs(string name)
 		{
-			Tolua("lib");
+			PushTolua(lua, "lib");
 			lua.PushString(name);
 			PushFunction(ToLua.Collect);
 			lua.Call(2, 1);
@@ -93,7 +93,7 @@ debug.getregistry().tolua = tolua";
 
 		public void RegVar(string name, LuaCSFunction get, LuaCSFunction set)
 		{
-			Tolua("var");
+			PushTolua(lua, "var");
 			lua.PushCopy(-2);
 			lua.PushString(name);
 			PushFunction(get);
@@ -141,7 +141,8 @@ debug.getregistry().tolua = tolua";
 			throw new LuaException(message);
 		}
 
-		void Tolua(string field)
+		// Pushes a field of the prelude's tolua table.
+		internal static void PushTolua(Lua lua, string field)
 		{
 			lua.GetField(LuaRegistry.Index, "tolua");
 			lua.GetField(-1, field);
@@ -154,7 +155,7 @@ debug.getregistry().tolua = tolua";
 			{
 				functions[func] = function = new LuaFunction(func);
 			}
-			Tolua("wrap");
+			PushTolua(lua, "wrap");
 			lua.PushCFunction(function);
 			lua.Call(1, 1);
 		}
@@ -264,9 +265,7 @@ debug.getregistry().tolua = tolua";
 		public static int toluaL_exception(IntPtr L, Exception e)
 		{
 			Lua lua = Lua.FromIntPtr(L);
-			lua.GetField(LuaRegistry.Index, "tolua");
-			lua.GetField(-1, "marker");
-			lua.Remove(-2);
+			LuaState.PushTolua(lua, "marker");
 			lua.PushString(e.Message);
 			return 2;
 		}
