@@ -94,8 +94,9 @@ public class SDKAPI : MonoBehaviour
 
 	public static string ScreenCapture()
 	{
-		UnityEngine.ScreenCapture.CaptureScreenshot("ScreenCapture.png");
-		return Path.Combine(Application.persistentDataPath, "ScreenCapture.png");
+		const string file = "ScreenCapture.png";
+		UnityEngine.ScreenCapture.CaptureScreenshot(file);
+		return Path.Combine(Application.persistentDataPath, file);
 	}
 
 	public static IEnumerator CaptureByRect(Rect rect, string file)

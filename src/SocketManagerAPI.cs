@@ -109,7 +109,8 @@ public static class SocketManagerAPI
 		return OK;
 	}
 
-	// Hands the frame to the script as if remote strId had sent it.
+	// Hands the frame to the script as if remote strId had sent it; received frames and timeout
+	// notices reach the script through here too.
 	public static void GenTalkData(string strId, uint nCmd, uint nSeq, string data)
 	{
 		LuaState.Main.Call("OnSocketData", strId, nCmd, nSeq, data);
@@ -132,7 +133,7 @@ public static class SocketManagerAPI
 		}
 		while (received.TryDequeue(out var frame))
 		{
-			LuaState.Main.Call("OnSocketData", frame.Item1, frame.Item2, frame.Item3, frame.Item4);
+			GenTalkData(frame.Item1, frame.Item2, frame.Item3, frame.Item4);
 		}
 		long now = Environment.TickCount64;
 		foreach (var pair in new List<KeyValuePair<string, Link>>(links))
@@ -147,7 +148,7 @@ public static class SocketManagerAPI
 			if (timeoutSeconds > 0 && now - heard >= timeoutSeconds * 1000L && link.Notified != heard)
 			{
 				link.Notified = heard;
-				LuaState.Main.Call("OnSocketData", pair.Key, 0, 0, timeoutBody);
+				GenTalkData(pair.Key, 0, 0, timeoutBody);
 			}
 		}
 		return links.Count > 0;
