@@ -13,10 +13,10 @@ public class OpratorCsWrap
 		// The strings are the names scripts call on the global OpratorCs table. Renaming one
 		// breaks every script that uses the old name.
 		L.BeginStaticLibs("OpratorCs");
-		L.RegFunction("BitOr32", (LuaInterface.LuaCSFunction)BitOr32);
-		L.RegFunction("BitAnd32", (LuaInterface.LuaCSFunction)BitAnd32);
-		L.RegFunction("HexInt32", (LuaInterface.LuaCSFunction)HexInt32);
-		L.RegFunction("HasRule", (LuaInterface.LuaCSFunction)HasRule);
+		L.RegFunction("BitOr32", BitOr32);
+		L.RegFunction("BitAnd32", BitAnd32);
+		L.RegFunction("HexInt32", HexInt32);
+		L.RegFunction("HasRule", HasRule);
 		L.EndStaticLibs();
 	}
 

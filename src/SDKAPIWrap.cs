@@ -13,37 +13,37 @@ public class SDKAPIWrap
 		// Static and instance methods share one SDKAPI table. Which calling form each name needs
 		// is decided by whether its wrapper reads an SDKAPI object at index 1.
 		L.BeginStaticLibs("SDKAPI");
-		L.RegFunction("getU3dInstallWeixin", (LuaInterface.LuaCSFunction)getU3dInstallWeixin);
-		L.RegFunction("IsU3dInstallWeixin", (LuaInterface.LuaCSFunction)IsU3dInstallWeixin);
-		L.RegFunction("IniU3dInstallWeixin", (LuaInterface.LuaCSFunction)IniU3dInstallWeixin);
-		L.RegFunction("OnWXLogin", (LuaInterface.LuaCSFunction)OnWXLogin);
-		L.RegFunction("LoginSuccessAndroid", (LuaInterface.LuaCSFunction)LoginSuccessAndroid);
-		L.RegFunction("OnWXShare", (LuaInterface.LuaCSFunction)OnWXShare);
-		L.RegFunction("WxPay", (LuaInterface.LuaCSFunction)WxPay);
-		L.RegFunction("AppleInterface", (LuaInterface.LuaCSFunction)AppleInterface);
-		L.RegFunction("AppleInterfaceSdk", (LuaInterface.LuaCSFunction)AppleInterfaceSdk);
-		L.RegFunction("appleyPayEnd", (LuaInterface.LuaCSFunction)appleyPayEnd);
-		L.RegFunction("HWPayEnd", (LuaInterface.LuaCSFunction)HWPayEnd);
-		L.RegFunction("SaveMachineCode", (LuaInterface.LuaCSFunction)SaveMachineCode);
-		L.RegFunction("OnWXLoginCallback", (LuaInterface.LuaCSFunction)OnWXLoginCallback);
-		L.RegFunction("OnWXShareCallback", (LuaInterface.LuaCSFunction)OnWXShareCallback);
-		L.RegFunction("ScreenCapture", (LuaInterface.LuaCSFunction)ScreenCapture);
-		L.RegFunction("CaptureByRect", (LuaInterface.LuaCSFunction)CaptureByRect);
-		L.RegFunction("PlaySpeech", (LuaInterface.LuaCSFunction)PlaySpeech);
-		L.RegFunction("StartSpeech", (LuaInterface.LuaCSFunction)StartSpeech);
-		L.RegFunction("StopSpeech", (LuaInterface.LuaCSFunction)StopSpeech);
-		L.RegFunction("RecordStartRequest", (LuaInterface.LuaCSFunction)RecordStartRequest);
-		L.RegFunction("RecordStopRequest", (LuaInterface.LuaCSFunction)RecordStopRequest);
-		L.RegFunction("RecordStartPlayRequest", (LuaInterface.LuaCSFunction)RecordStartPlayRequest);
-		L.RegFunction("RecordStopPlayRequest", (LuaInterface.LuaCSFunction)RecordStopPlayRequest);
-		L.RegFunction("GetIPv6", (LuaInterface.LuaCSFunction)GetIPv6);
-		L.RegFunction("CopyTextToClipboard", (LuaInterface.LuaCSFunction)CopyTextToClipboard);
-		L.RegFunction("HWPay", (LuaInterface.LuaCSFunction)HWPay);
+		L.RegFunction("getU3dInstallWeixin", getU3dInstallWeixin);
+		L.RegFunction("IsU3dInstallWeixin", IsU3dInstallWeixin);
+		L.RegFunction("IniU3dInstallWeixin", IniU3dInstallWeixin);
+		L.RegFunction("OnWXLogin", OnWXLogin);
+		L.RegFunction("LoginSuccessAndroid", LoginSuccessAndroid);
+		L.RegFunction("OnWXShare", OnWXShare);
+		L.RegFunction("WxPay", WxPay);
+		L.RegFunction("AppleInterface", AppleInterface);
+		L.RegFunction("AppleInterfaceSdk", AppleInterfaceSdk);
+		L.RegFunction("appleyPayEnd", appleyPayEnd);
+		L.RegFunction("HWPayEnd", HWPayEnd);
+		L.RegFunction("SaveMachineCode", SaveMachineCode);
+		L.RegFunction("OnWXLoginCallback", OnWXLoginCallback);
+		L.RegFunction("OnWXShareCallback", OnWXShareCallback);
+		L.RegFunction("ScreenCapture", ScreenCapture);
+		L.RegFunction("CaptureByRect", CaptureByRect);
+		L.RegFunction("PlaySpeech", PlaySpeech);
+		L.RegFunction("StartSpeech", StartSpeech);
+		L.RegFunction("StopSpeech", StopSpeech);
+		L.RegFunction("RecordStartRequest", RecordStartRequest);
+		L.RegFunction("RecordStopRequest", RecordStopRequest);
+		L.RegFunction("RecordStartPlayRequest", RecordStartPlayRequest);
+		L.RegFunction("RecordStopPlayRequest", RecordStopPlayRequest);
+		L.RegFunction("GetIPv6", GetIPv6);
+		L.RegFunction("CopyTextToClipboard", CopyTextToClipboard);
+		L.RegFunction("HWPay", HWPay);
 		// Registered as the __eq metamethod. Lua consults it only when both operands are userdata,
 		// so comparing with nil never reaches this method.
-		L.RegFunction("__eq", (LuaInterface.LuaCSFunction)op_Equality);
+		L.RegFunction("__eq", op_Equality);
 		// Instance is exposed to Lua as a readable and writable field on the SDKAPI table.
-		L.RegVar("Instance", (LuaInterface.LuaCSFunction)get_Instance, (LuaInterface.LuaCSFunction)set_Instance);
+		L.RegVar("Instance", get_Instance, set_Instance);
 		L.EndStaticLibs();
 	}
 
