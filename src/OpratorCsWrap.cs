@@ -4,10 +4,6 @@
 /// </summary>
 public class OpratorCsWrap
 {
-	public OpratorCsWrap()
-	{
-	}
-
 	public static void Register(LuaInterface.LuaState L)
 	{
 		// The strings are the names scripts call on the global OpratorCs table. Renaming one

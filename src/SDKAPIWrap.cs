@@ -4,10 +4,6 @@
 /// </summary>
 public class SDKAPIWrap
 {
-	public SDKAPIWrap()
-	{
-	}
-
 	public static void Register(LuaInterface.LuaState L)
 	{
 		// Static and instance methods share one SDKAPI table. Which calling form each name needs
