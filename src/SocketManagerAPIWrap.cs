@@ -34,8 +34,8 @@ public class SocketManagerAPIWrap
 			// 8080.9 becomes port 8080.
 			int nPort = (int)LuaDLL.luaL_checknumber(L, 2);
 			string strId = ToLua.CheckString(L, 3);
-			int o = SocketManagerAPI.SetRemoteInfo(strHost,nPort,strId);
-			LuaDLL.lua_pushinteger(L, o);
+			int result = SocketManagerAPI.SetRemoteInfo(strHost,nPort,strId);
+			LuaDLL.lua_pushinteger(L, result);
 			// Tells Lua that one value, the status code, was pushed.
 			return 1;
 		}
@@ -58,8 +58,8 @@ public class SocketManagerAPIWrap
 			uint nSeq = (uint)LuaDLL.luaL_checknumber(L, 2);
 			string head = ToLua.CheckString(L, 3);
 			string body = ToLua.CheckString(L, 4);
-			int o = SocketManagerAPI.SetRemoteHeartbeatInfo(nDuration,nSeq,head,body);
-			LuaDLL.lua_pushinteger(L, o);
+			int result = SocketManagerAPI.SetRemoteHeartbeatInfo(nDuration,nSeq,head,body);
+			LuaDLL.lua_pushinteger(L, result);
 			return 1;
 		}
 		catch (Exception e)
@@ -76,8 +76,8 @@ public class SocketManagerAPIWrap
 			ToLua.CheckArgsCount(L, 2);
 			int nTimeOut = (int)LuaDLL.luaL_checknumber(L, 1);
 			string body = ToLua.CheckString(L, 2);
-			int o = SocketManagerAPI.SetRemoteTimeoutNotify(nTimeOut,body);
-			LuaDLL.lua_pushinteger(L, o);
+			int result = SocketManagerAPI.SetRemoteTimeoutNotify(nTimeOut,body);
+			LuaDLL.lua_pushinteger(L, result);
 			return 1;
 		}
 		catch (Exception e)
@@ -93,8 +93,8 @@ public class SocketManagerAPIWrap
 		{
 			ToLua.CheckArgsCount(L, 1);
 			string strId = ToLua.CheckString(L, 1);
-			int o = SocketManagerAPI.ConnectRemote(strId);
-			LuaDLL.lua_pushinteger(L, o);
+			int result = SocketManagerAPI.ConnectRemote(strId);
+			LuaDLL.lua_pushinteger(L, result);
 			return 1;
 		}
 		catch (Exception e)
@@ -113,8 +113,8 @@ public class SocketManagerAPIWrap
 			uint nCmd = (uint)LuaDLL.luaL_checknumber(L, 2);
 			uint nSeq = (uint)LuaDLL.luaL_checknumber(L, 3);
 			string data = ToLua.CheckString(L, 4);
-			int o = SocketManagerAPI.SendData(strId,nCmd,nSeq,data);
-			LuaDLL.lua_pushinteger(L, o);
+			int result = SocketManagerAPI.SendData(strId,nCmd,nSeq,data);
+			LuaDLL.lua_pushinteger(L, result);
 			return 1;
 		}
 		catch (Exception e)
@@ -130,8 +130,8 @@ public class SocketManagerAPIWrap
 		{
 			ToLua.CheckArgsCount(L, 1);
 			string strId = ToLua.CheckString(L, 1);
-			int o = SocketManagerAPI.CloseRemote(strId);
-			LuaDLL.lua_pushinteger(L, o);
+			int result = SocketManagerAPI.CloseRemote(strId);
+			LuaDLL.lua_pushinteger(L, result);
 			return 1;
 		}
 		catch (Exception e)
